@@ -25,15 +25,16 @@ namespace KNmPtracWCF
         public static void Main(string[] args)
         {
             int vPuerto = args.Length > 0 ? int.Parse(args[0]) : 8523;
-            Iniciar(vPuerto);
-            Console.WriteLine("KNmPtracWCF escuchando en net.tcp://localhost:" + vPuerto + "/KNmPtracWCF");
+            Console.WriteLine("KNmPtracWCF escuchando en " + Iniciar(vPuerto).Description.Endpoints[0].Address);
             Thread.Sleep(Timeout.Infinite);
         }
 
         private void VerificarSesion()
         {
             if (g_arrLogin == null)
+            {
                 throw new FaultException("sesión no iniciada");
+            }
         }
 
         public int ProgramLogin(object[] pDataIN, out object[] pDataOUT, out string pStError)
