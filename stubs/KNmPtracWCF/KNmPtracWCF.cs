@@ -17,7 +17,7 @@ namespace KNmPtracWCF
         public static ServiceHost Iniciar(int pPuerto)
         {
             ServiceHost vHost = new ServiceHost(typeof(KNmPtracWCF));
-            vHost.AddServiceEndpoint(typeof(IKNmPtracWCF), new NetTcpBinding(SecurityMode.None), "net.tcp://localhost:" + pPuerto + "/KNmPtracWCF");
+            vHost.AddServiceEndpoint(typeof(IKNmPtracWCF), new NetTcpBinding(), "net.tcp://localhost:" + pPuerto + "/KNmPtracWCF");
             vHost.Open();
             return vHost;
         }

@@ -11,7 +11,7 @@ namespace KactusDiscovery
             string vStServicio = typeof(T).Name.Substring(1);
             EndpointAddress vDireccion = new EndpointAddress("net.tcp://" + pStServidor + ":" + pStPuerto + "/" + vStServicio);
 
-            Channel = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None), vDireccion).CreateChannel();
+            Channel = new ChannelFactory<T>(new NetTcpBinding(), vDireccion).CreateChannel();
         }
     }
 }
