@@ -23,8 +23,8 @@ namespace KNmPtracBD
         private object g_data_in;
         private object g_data_out;
         private string g_Txterror;
-        private string g_valueA;
-        private string g_valueB;
+        private string g_StServidor;
+        private string g_StPuerto;
 
         #endregion
         
@@ -536,7 +536,7 @@ namespace KNmPtracBD
 
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_StServidor, g_StPuerto);
 
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
@@ -545,11 +545,11 @@ namespace KNmPtracBD
              
         }
 
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string pStServidor, string pStPuerto)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
-            com = new ServiceWrapper<IKNmPtracWCF>(valueA, valueB).Channel;
+            g_StServidor = pStServidor;
+            g_StPuerto = pStPuerto;
+            com = new ServiceWrapper<IKNmPtracWCF>(pStServidor, pStPuerto).Channel;
         }
 
         private void OnChannelFaulted(object sender, EventArgs e)
