@@ -4,7 +4,6 @@ using KactusDiscovery;
 using System.Runtime.InteropServices;
 using KNmPtracBD.ServiceReference;
 using Midas;
-using System.Security.Cryptography;
 
 namespace KNmPtracBD
 {
@@ -14,7 +13,8 @@ namespace KNmPtracBD
     [ProgId("KNmPtracBD.KNmPtrac")]
 
     public class KNmPtrac : IKNmPtrac, IAppServer, IDisposable
-    {        private IKNmPtracWCF com;
+    {
+        private IKNmPtracWCF com;
         
         private String Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
 
