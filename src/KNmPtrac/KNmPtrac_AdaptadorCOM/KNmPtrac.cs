@@ -432,11 +432,8 @@ namespace KNmPtracBD
             try
             {
                 object[] parIN = (object[])pDataIN;
-                int resultado;
 
-                resultado = com.GenerarRMT(parIN);
-                
-                return resultado;
+                return com.GenerarRMT(parIN);
             }
             catch (System.ServiceModel.FaultException e)
             {
