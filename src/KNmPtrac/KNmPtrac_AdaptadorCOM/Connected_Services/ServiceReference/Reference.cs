@@ -2,9 +2,6 @@ namespace KNmPtracBD.ServiceReference {
     using System;
     
     
-    /// <summary>
-    /// The BuscarFechaServidor service operation.
-    /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ServiceModel.ServiceContractAttribute(Namespace="http://kactus", ConfigurationName="ServiceReference.IKNmPtracWCF", SessionMode=System.ServiceModel.SessionMode.Required)]
     public interface IKNmPtracWCF {
